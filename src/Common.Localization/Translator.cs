@@ -33,7 +33,7 @@ namespace Common.Localization
             {
                 if (_instance == null)
                 {
-                    lock (syncRoot)
+                    lock (_syncRoot)
                     {
                         if (_instance == null)
                             _instance = new Translator();
@@ -85,7 +85,7 @@ namespace Common.Localization
 
 
         private static Translator _instance;
-        private static readonly object syncRoot = new object();
+        private static readonly object _syncRoot = new object();
         private readonly TranslationHelper _helper;
         private CultureData _cultureData;
         private TranslationData _translation;

@@ -6,14 +6,14 @@ namespace Common.Localization
 {
     public static class TranslatorExtension
     {
-        public static string Translate(this string ORIGINAL)
+        public static string Translate(this string original)
         {
-            return Translator.Instance.GetTranslatedString(ORIGINAL);
+            return Translator.Instance.GetTranslatedString(original);
         }
 
-        public static IEnumerable<string> Translate(this IEnumerable<string> ORIGINAL)
+        public static IEnumerable<string> Translate(this IEnumerable<string> original)
         {
-            return Translator.Instance.IsDefaultCulture ? ORIGINAL : ORIGINAL.Select(x => x.Translate());
+            return Translator.Instance.IsDefaultCulture ? original : original.Select(x => x.Translate());
         }
 
         public static string ReplaceAppName(this string translated)
