@@ -147,7 +147,7 @@ namespace Common.Localization.Helpers
             Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData),
                 Application.ResourceAssembly.GetName().Name);
 
-        private static readonly string _languagePath = Path.Combine(_settingsDirectory, "Language.dat");
+        private static readonly string _languagePath = Path.Combine(_settingsDirectory, _languageFilename);
         private const string _languageFilename = "Language.dat";
         private const string _stringsFolderPath = "Common.Localization.Strings.";
         private const string _converter = "TranslateParameterConverter";
